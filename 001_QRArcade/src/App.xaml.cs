@@ -7,7 +7,6 @@ using Bratania.Xamarin.Popup.Servicios;
 using QRArcade.Vista.Popup;
 using Rg.Plugins.Popup.Services;
 using Bratania.Dotnet.Resultado;
-using QRArcade.Datos;
 
 namespace QRArcade
 {

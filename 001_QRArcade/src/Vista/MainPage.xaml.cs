@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Xamarin.Forms;
-using QRArcade.Datos.Excepcion;
 using ZXing.Mobile;
 using QRArcade.Util;
 using Rg.Plugins.Popup.Services;
