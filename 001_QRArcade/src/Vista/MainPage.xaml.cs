@@ -19,6 +19,7 @@ namespace QRArcade.Vista
         public MainPage()
         {
             InitializeComponent();
+            AddBotonGenerarQR();
         }
 
         // Este método debe ejecutarse antes de que el usuario vea la interfaz de usuario

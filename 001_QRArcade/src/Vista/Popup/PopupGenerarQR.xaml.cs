@@ -40,7 +40,7 @@ namespace QRArcade.Vista.Popup
                     // The encoder size and the view request use the same dimension, so the drawn
                     // bitmap is not rescaled.
                     BarcodeFormat =  BarcodeFormat.QR_CODE,
-                    BarcodeValue = "https://www.google.es/",
+                    BarcodeValue = UriDestino.Text,
                     HorizontalOptions = LayoutOptions.Center,
                     VerticalOptions = LayoutOptions.CenterAndExpand,
                     BarcodeOptions =
