@@ -56,7 +56,7 @@ namespace PlataformaConsola
 
             app.SendStart();
             string ultima = null;
-            bool tras_orden = true;
+            bool trasOrden = true;
             while (true) {
                 if (hilo.EjecutarPendiente()) continue;
                 if (hilo.HandlersEnCurso && alertas.Count == 0) { hilo.EsperarTrabajo(); continue; }
@@ -66,13 +66,13 @@ namespace PlataformaConsola
                 if (Navegar(pagina)) continue;
 
                 string pantalla = Pantalla(pagina);
-                if (tras_orden || pantalla != ultima) Console.Write(ultima = pantalla);
-                tras_orden = false;
+                if (trasOrden || pantalla != ultima) Console.Write(ultima = pantalla);
+                trasOrden = false;
 
                 if (!hilo.EsperarLinea(out string orden)) continue;
                 if (orden == null || orden.Trim() == "salir") return;
                 Orden(app, pagina, orden.Trim());
-                tras_orden = true;
+                trasOrden = true;
             }
         }
 
