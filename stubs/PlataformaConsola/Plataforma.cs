@@ -157,6 +157,7 @@ namespace PlataformaConsola
                 case ImageButton ib: linea += ": " + Asset(ib.Source) + (ib.IsEnabled ? "" : " (desactivado)"); break;
                 case ZXingBarcodeImageView qr:
                     linea += ": " + qr.BarcodeValue + " (" + qr.WidthRequest + "x" + qr.HeightRequest + ")";
+                    if (string.IsNullOrEmpty(qr.BarcodeValue)) break;
                     BitMatrix modulos = Codigo(qr.BarcodeValue, qr.BarcodeFormat, qr.BarcodeOptions);
                     for (int y = 0; y < modulos.Height; y++) {
                         linea += "\n" + sangria;

@@ -76,8 +76,11 @@ namespace QRArcade.Tests
         public void UriHelper_CompletaSoloLoQueFaltaDeHttps(string uri, string esperada)
         {
             Assert.Equal(esperada, UriHelper.CompletarUriHttp(uri));
-            Assert.Throws<ArgumentException>(() => UriHelper.CompletarUriHttp(" "));
         }
+
+        [Fact]
+        public void UriHelper_RechazaUnaUriEnBlanco() =>
+            Assert.Throws<ArgumentException>(() => UriHelper.CompletarUriHttp(" "));
 
         [Fact]
         public async Task HttpManager_DescargaTextosDetectandoLaCodificacionYDevuelveFracasos()
