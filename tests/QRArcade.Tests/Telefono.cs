@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.IO;
 using System.Text;
 using System.Threading;
 using ServidorMuseo;
@@ -58,7 +57,7 @@ namespace QRArcade.Tests
         {
             Escribir("salir");
             Assert.True(proceso.WaitForExit(30000), "the app did not end");
-            proceso.WaitForExit();
+            proceso.WaitForExit(); // without a timeout it also waits for the last output lines
             return Texto;
         }
 
