@@ -46,9 +46,9 @@ namespace QRArcade
         public static string CompletarUriHttp(string uri) {
             if(string.IsNullOrWhiteSpace(uri)) {
                 throw new ArgumentException();
-            } else if (uri.StartsWith("https://")) {
+            } else if (uri.StartsWith("https://", StringComparison.OrdinalIgnoreCase)) {
                 return uri;
-            } else if (uri.StartsWith("http://")) {
+            } else if (uri.StartsWith("http://", StringComparison.OrdinalIgnoreCase)) {
                 return uri;
             } else if (uri.StartsWith("://")) {
                 return "https" + uri;

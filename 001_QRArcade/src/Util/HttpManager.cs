@@ -14,6 +14,8 @@ namespace QRArcade.Util
     /// </summary>
     public static class HttpManager
     {
+        // One client for every download, so its connections are reused instead of piling up.
+        private static readonly HttpClient http = new HttpClient();
 
         /// <summary>
         /// <para>
@@ -24,8 +26,6 @@ namespace QRArcade.Util
         /// <param name="urlRecurso"></param>
         /// <returns>TResultado</returns>
         public static async Task<Resultado<byte[]>> DescargarResultadoInternamente(string urlRecurso) {
-            HttpClient http = new HttpClient();
-
             HttpResponseMessage respuesta;
 
             try {

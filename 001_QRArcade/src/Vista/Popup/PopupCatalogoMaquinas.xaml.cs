@@ -54,8 +54,10 @@ namespace QRArcade.Vista.Popup
             }
         }
 
-        ~PopupCatalogoMaquinas()
+        // Released when the popup closes, on the UI thread, while its views are still alive.
+        protected override void OnDisappearing()
         {
+            base.OnDisappearing();
             VistaMaquinas.SelectedItem = null;
             VistaMaquinas.ItemsSource = null;
         }

@@ -154,10 +154,15 @@ namespace QRArcade.Vista.Popup
           if (url.Split('/') is string[] tokens && tokens != null && tokens.Length > 1)
           {
             // The last path segment names the text file, e.g. ".../maquinas/pong.html" gives
-            // "pong.txt".
+            // "pong.txt". The reading counts from the download on, so a second tap or a new page
+            // cancels it instead of starting another one.
+            CancellationTokenSource cancelador = new CancellationTokenSource();
+            pagina.LeerCancelar.Text = "Para";
+            pagina.estado = new Leyendo(pagina, cancelador);
             var descarga = await HttpManager.DescargarTexto("http://www.belnovik.example/museo/" + tokens[tokens.Length - 1].Replace("html", "txt"));
+            if (cancelador.IsCancellationRequested) return;
             if (descarga.EsExito) RealizarLecturaTexto(descarga.AsExito().Valor);
-            else await pagina.MostrarError("Error de red: " + descarga.AsFracaso().Causa);
+            else { Reiniciar(); await pagina.MostrarError("Error de red: " + descarga.AsFracaso().Causa); }
           } else {
             await pagina.MostrarError("Dirección URL mal formada. Vuelva a intentarlo en unos segundos.");
           }
