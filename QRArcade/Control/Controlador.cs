@@ -9,7 +9,7 @@ namespace QRArcade.Control {
         /// Created on first access and then reused. The catalogue is therefore built only once per
         /// process.
         /// </summary>
-        public static Controlador InstaciaUnica {
+        public static Controlador InstanciaUnica {
             get {
 
                 if (instanciaUnica == null) {

@@ -22,7 +22,7 @@ namespace QRArcade.Vista.Util
             var manejadorAssets = DependencyService.Get<IManejadorAssets>() as IManejadorAssets;
             List<MaquinaVista> lista = new List<MaquinaVista>();
 
-            ImageSource ObtenerPath(Maquina maquina)
+            ImageSource ObtenerFuente(Maquina maquina)
             {
                 // The stream factory runs each time the image loads, so the asset is reopened per
                 // load rather than held open.
@@ -30,11 +30,11 @@ namespace QRArcade.Vista.Util
             }
 
             // An empty catalogue yields an empty list, not null.
-            foreach (Maquina maquina in Controlador.InstaciaUnica.CatalogoMaquinas.ListaMaquinas)
+            foreach (Maquina maquina in Controlador.InstanciaUnica.CatalogoMaquinas.ListaMaquinas)
             {
                 
 
-                lista.Add(new MaquinaVista(maquina, ObtenerPath(maquina)));
+                lista.Add(new MaquinaVista(maquina, ObtenerFuente(maquina)));
             }
 
             return lista;
