@@ -31,14 +31,12 @@ namespace QRArcade.Vista.Popup
             // SelectedItem is read rather than e.Item; assumes tapping has already selected the
             // row.
             MaquinaVista maquinaVista = (MaquinaVista)VistaMaquinas.SelectedItem;
-            if (await DisplayAlert("Máquina", "Ha seleccionado " + maquinaVista.Maquina.Nombre + ". ¿" + "Cargar la ficha de la máquina seleccionada?", "Sí", "No"))
+            if (await DisplayAlert("Máquina", "Ha seleccionado " + maquinaVista.Maquina.Nombre + ". ¿Cargar la ficha de la máquina seleccionada?", "Sí", "No"))
             {
-                Page pagina = padre;
                 // When opened from a web browser pop-up, reuse that browser instead of stacking a
                 // second one.
-                if (pagina is PopupNavegadorWeb)
+                if (padre is PopupNavegadorWeb navegador)
                 {
-                    PopupNavegadorWeb navegador = (PopupNavegadorWeb)pagina;
                     // Pop this catalogue first so the existing browser is on top when its URL
                     // changes.
                     await PopupNavigation.Instance.PopAsync();

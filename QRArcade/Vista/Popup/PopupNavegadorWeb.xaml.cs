@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static QRArcade.Vista.Popup.PopupNavegadorWeb;
 
 namespace QRArcade.Vista.Popup
 {
@@ -151,7 +150,7 @@ namespace QRArcade.Vista.Popup
         if (pagina.VistaNavegador.Source is UrlWebViewSource webViewSource &&
             webViewSource.Url is string url && url.Contains("/maquinas/"))
         {
-          if (url.Split('/') is string[] tokens && tokens != null && tokens.Length > 1)
+          if (url.Split('/') is string[] tokens && tokens.Length > 1)
           {
             // The last path segment names the text file, e.g. ".../maquinas/pong.html" gives
             // "pong.txt". The reading counts from the download on, so a second tap or a new page

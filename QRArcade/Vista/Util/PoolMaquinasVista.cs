@@ -19,7 +19,7 @@ namespace QRArcade.Vista.Util
 
         private List<MaquinaVista> ObtenerMaquinasVista()
         {
-            var manejadorAssets = DependencyService.Get<IManejadorAssets>() as IManejadorAssets;
+            var manejadorAssets = DependencyService.Get<IManejadorAssets>();
             List<MaquinaVista> lista = new List<MaquinaVista>();
 
             ImageSource ObtenerFuente(Maquina maquina)
