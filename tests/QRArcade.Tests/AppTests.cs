@@ -4,7 +4,7 @@ using static QRArcade.Tests.Telefono;
 namespace QRArcade.Tests
 {
     /// <summary>
-    /// The app's jobs, typed as a person types them into the README's start.
+    /// What the app does, typed as a person types it into the README's start.
     /// </summary>
     public class AppTests
     {

@@ -94,9 +94,9 @@ namespace QRArcade.Tests
             File.AppendAllText(Path.Combine(carpeta, "utf16.txt"), texto, new UnicodeEncoding(false, false));
             File.WriteAllBytes(Path.Combine(carpeta, "windows1252.txt"), Encoding.GetEncoding(1252).GetBytes(texto));
             File.WriteAllText(Path.Combine(carpeta, "ficha.html"), "<p>" + texto + "</p>");
-            var servidor = Servidor.Servir(carpeta, "http://127.0.0.1:8766/");
+            const string url = "http://127.0.0.1:8766/";
+            var servidor = Servidor.Servir(carpeta, url);
             try {
-                const string url = "http://127.0.0.1:8766/";
                 Assert.Equal(texto, (await HttpManager.DescargarTexto(url + "sin-bom.txt")).AsExito().Valor);
                 // The byte order mark picks UTF-16; its character stays at the start of the text.
                 Assert.EndsWith(texto, (await HttpManager.DescargarTexto(url + "utf16.txt")).AsExito().Valor);
@@ -110,7 +110,7 @@ namespace QRArcade.Tests
             } finally {
                 servidor.Stop();
             }
-            Assert.True((await HttpManager.DescargarTexto("http://127.0.0.1:8766/sin-bom.txt")).EsFracaso);
+            Assert.True((await HttpManager.DescargarTexto(url + "sin-bom.txt")).EsFracaso);
         }
     }
 }
